@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class SoundControls : MonoBehaviour {
+	private AudioSource m_AudioSource;
+	private bool m_SoundActive = true;
+	
+	// Methods 
+	void Awake () {
+		m_AudioSource = GetComponent<AudioSource>();
+		m_AudioSource.ignoreListenerVolume = true;
+		if(m_AudioSource == null){
+			Debug.LogError ("No AudioSource for Sound");
+		}
+	}
+	
+	public void Play(){
+	}
+	
+	public void Stop(){
+	}
+	
+	public void Pause(){
+		m_AudioSource.Pause();
+	}
+}
