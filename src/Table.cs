@@ -149,9 +149,9 @@ public class Table : System.Object
     private void setAnte()
     {
         // For example BigBlind 200, AntePercent 10 gives 20; with AnteStart 25 the ante is 0, with
-        // AnteStart 20 it is 20. The product can overflow for very large blinds.
-        if (_anteStart <= (_bigBlind * _antePercent) / 100)
-            _ante = (_bigBlind * _antePercent) / 100;
+        // AnteStart 20 it is 20.
+        if (_anteStart <= ((long)_bigBlind * _antePercent) / 100)
+            _ante = (int)(((long)_bigBlind * _antePercent) / 100);
         else
             _ante = 0;
 
