@@ -325,7 +325,7 @@ public class MusicControl : MonoBehaviour {
 	}
 		
 	public bool Ready(){
-		return (m_State != eMusicState.Loading || m_State != eMusicState.Init);
+		return (m_State != eMusicState.Loading && m_State != eMusicState.Init);
 	}
 	
 	private void Debug(string lString){

@@ -210,6 +210,7 @@ public class OAudio : MonoBehaviour
         {
             gO = new GameObject(m_Sounds[soundID].name + " : " + Time.time.ToString());
         }
+        gO.transform.position = pos;
         OAudio OAudio = gO.AddComponent<OAudio>();
         OAudio.KeepAudioAfterUse = keepAfterUse;
         OAudio.IsStandAlone = true;
@@ -223,6 +224,7 @@ public class OAudio : MonoBehaviour
         audioSource.playOnAwake = false;
         audioSource.clip = m_Sounds[soundID];
 		audioSource.volume = m_OverallVolume; 
+        OAudio.hasBegun = true;
 
         OAudio.Play();
 
@@ -300,7 +302,7 @@ public class OAudio : MonoBehaviour
                 if (!KeepAudioAfterUse)
                     Destroy();
             }
-            else if (hasBegun && !IsPaused && !audioSource.isPlaying && !KeepAudioAfterUse)
+            else if (hasBegun && !IsPaused && !audioSource.isPlaying)
             {
                 audioSource.clip = AudioQueue[0];
                 Play();

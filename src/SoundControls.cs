@@ -14,9 +14,11 @@ public class SoundControls : MonoBehaviour {
 	}
 	
 	public void Play(){
+		m_AudioSource.Play();
 	}
 	
 	public void Stop(){
+		m_AudioSource.Stop();
 	}
 	
 	public void Pause(){
