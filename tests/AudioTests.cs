@@ -14,7 +14,7 @@ public class AudioTests
         OAudio.Init(m_Sfx, null, m_Clips);
     }
 
-    internal static void RunFrames(int count)
+    private static void RunFrames(int count)
     {
         for (int i = 0; i < count; i++)
             Frames.Run(0.05f);
