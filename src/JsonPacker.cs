@@ -146,7 +146,7 @@ public class JsonPacker{
 			
 			if (tempObj == null)
 			{
-				tempObj = Initialise( emptyObect.GetType().ToString()  );
+				tempObj = Initialise( emptyObect.GetType().GetElementType().ToString()  );
 			}
 				
 			emptyObectArray[i] = unpackageObject((Dictionary<string,object>)json[i], tempObj.GetType().ToString(), tempObj);

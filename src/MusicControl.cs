@@ -53,11 +53,12 @@ public class MusicControl : MonoBehaviour {
 	// Methods
 	void Awake () {
 		m_AudioSource = GetComponent<AudioSource>();
-		m_AudioSource.ignoreListenerVolume = true;
-		m_AudioSource.volume = m_Volume;
 		if(m_AudioSource == null){
 			Debug ("No AudioSource for Music");
+			return;
 		}
+		m_AudioSource.ignoreListenerVolume = true;
+		m_AudioSource.volume = m_Volume;
 	}
 
 	void Update () {
@@ -87,7 +88,7 @@ public class MusicControl : MonoBehaviour {
 							m_State = eMusicState.Error;
 							if(m_MusicLoadedCallback != null){
 								m_URL = string.Empty;
-								m_MusicLoadedCallback(true);
+								m_MusicLoadedCallback(false);
 								m_MusicLoadedCallback = null;
 							}
 						}
@@ -96,7 +97,7 @@ public class MusicControl : MonoBehaviour {
 						m_State = eMusicState.Error;
 						if(m_MusicLoadedCallback != null){
 							m_URL = string.Empty;
-							m_MusicLoadedCallback(true);
+							m_MusicLoadedCallback(false);
 							m_MusicLoadedCallback = null;
 						}
 					}
@@ -105,6 +106,7 @@ public class MusicControl : MonoBehaviour {
 				case eMusicState.Init:
 					if(m_MusicCallback != null){
 						m_MusicCallback();
+						m_MusicCallback = null;
 					}
 				
 					if(m_AutoPlay){
@@ -150,6 +152,7 @@ public class MusicControl : MonoBehaviour {
 						m_State = eMusicState.Pause;
 						if(m_MusicCallback != null){
 							m_MusicCallback();
+							m_MusicCallback = null;
 						}
 					}
 					break;

@@ -182,7 +182,7 @@ public class OAudio : MonoBehaviour
         else
             OAudio.IsEnabled = true;
         audioSource.loop = false;
-		audioSource.ignoreListenerVolume = true;
+		audioSource.ignoreListenerVolume = lIgnoreListenerVolume;
         audioSource.volume = m_OverallVolume * lVolume; 
         audioSource.playOnAwake = false;
         audioSource.clip = sound;

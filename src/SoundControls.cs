@@ -7,10 +7,11 @@ public class SoundControls : MonoBehaviour {
 	// Methods 
 	void Awake () {
 		m_AudioSource = GetComponent<AudioSource>();
-		m_AudioSource.ignoreListenerVolume = true;
 		if(m_AudioSource == null){
 			Debug.LogError ("No AudioSource for Sound");
+			return;
 		}
+		m_AudioSource.ignoreListenerVolume = true;
 	}
 	
 	public void Play(){

@@ -55,6 +55,7 @@ public class AudioTests
         OAudio kept = OAudio.PlaySound(new GameObject("Kept"), m_Clips[0], true);
         OAudio paused = OAudio.PlaySound(new GameObject("Paused"), 0, false);
         paused.Pause();
+        Assert.False(kept.GetComponent<AudioSource>().ignoreListenerVolume);
 
         RunFrames(4);
         Assert.True(kept.ClipFinished);

@@ -50,15 +50,15 @@ public class MusicTests
     }
 
     [Fact]
-    public void PlayMusic_UrlThatCannotBeRead_StillCallsBackAndClearsUrl()
+    public void PlayMusic_UrlThatCannotBeRead_CallsBackFailureAndClearsUrl()
     {
-        bool called = false;
-        m_Music.LoadedCallback = lSuccess => called = true;
+        bool? loaded = null;
+        m_Music.LoadedCallback = lSuccess => loaded = lSuccess;
 
         m_Music.PlayMusic("file:///no/such/music.mp3");
-        RunFramesUntil(() => called);
+        RunFramesUntil(() => loaded != null);
 
-        Assert.True(called);
+        Assert.False(loaded);
         Assert.Equal(string.Empty, m_Music.URL);
     }
 
