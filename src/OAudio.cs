@@ -259,7 +259,7 @@ public class OAudio : MonoBehaviour
         }
     }
 
-    private AudioSource getAudioSouce()
+    private AudioSource getAudioSource()
     {
         if (audioSource == null && base.gameObject != null)
             audioSource = base.gameObject.GetComponent<AudioSource>();
@@ -268,7 +268,7 @@ public class OAudio : MonoBehaviour
 
     void Start()
     {
-        if (getAudioSouce() != null)
+        if (getAudioSource() != null)
         {
             Clip = audioSource.clip;
             hasBegun = audioSource.isPlaying;
@@ -283,14 +283,14 @@ public class OAudio : MonoBehaviour
 			
 		}
 
-        if (getAudioSouce() != null)
+        if (getAudioSource() != null)
         {
             if (!hasBegun && www != null)
             {
                 if (www.audioClip.isReadyToPlay)
                 {
                     hasBegun = true;
-                    getAudioSouce().clip = www.audioClip;
+                    getAudioSource().clip = www.audioClip;
                     Play();
                 }
             }
@@ -353,7 +353,7 @@ public class OAudio : MonoBehaviour
             RemoveFromLists();	
 		}
 
-        getAudioSouce().Pause();
+        getAudioSource().Pause();
         IsPaused = true;
     }
 
@@ -376,9 +376,9 @@ public class OAudio : MonoBehaviour
 			
 		}
         IsPaused = false;
-        var tmp = getAudioSouce();
-        if (IsEnabled && hasBegun && tmp != null)
-            tmp.Play();
+        var source = getAudioSource();
+        if (IsEnabled && hasBegun && source != null)
+            source.Play();
     }
 
     /// <remarks>
@@ -386,7 +386,7 @@ public class OAudio : MonoBehaviour
     /// </remarks>
     public void Stop()
     {
-        getAudioSouce().Stop();
+        getAudioSource().Stop();
         IsPaused = false;
     }
 
@@ -432,14 +432,14 @@ public class OAudio : MonoBehaviour
     {
         get
         {
-            audioSource = getAudioSouce();
+            audioSource = getAudioSource();
             if (audioSource != null)
                 return audioSource.volume;
             return 0;
         }
         set
         {
-            audioSource = getAudioSouce();
+            audioSource = getAudioSource();
             if (audioSource != null)
                 audioSource.volume = value;
         }
@@ -485,10 +485,10 @@ public class AllAudio
 
     void oAudio_OnIsEnabledChanged(object sender, EventArgs e)
     {
-        OAudio songArgs = sender as OAudio;
-        if (AudioClips.Contains(songArgs))
+        OAudio audio = sender as OAudio;
+        if (AudioClips.Contains(audio))
         {
-            if (songArgs.IsEnabled)
+            if (audio.IsEnabled)
                 _isEnabled = true;
         }
     }
