@@ -62,23 +62,21 @@ public class JsonPacker{
 	private static object[] packageUpArray(object obj)
 	{
 		List<object> result = new List<object>();
-		int i = 0;
 		foreach(object data in (object[])obj)
 		{
 			result.Add( packageUpObject(data) );
-			++i;
 		}
 		return result.ToArray();
 		
 	}
 
-	private static object unpackageObject(Dictionary<string,object> json, string type, object emptyObect)
+	private static object unpackageObject(Dictionary<string,object> json, string type, object emptyObject)
 	{ 	
-		JsonPacker.DebugLog("unpackageObject " + emptyObect.GetType().ToString() );
+		JsonPacker.DebugLog("unpackageObject " + emptyObject.GetType().ToString() );
 		Type defaultType = Type.GetType(type);
 		if (defaultType == null) 
 		{
-			defaultType = emptyObect.GetType();
+			defaultType = emptyObject.GetType();
 		}
 
 		FieldInfo[] fields = defaultType.GetFields();
@@ -93,12 +91,12 @@ public class JsonPacker{
 				{
 					object value = Convert.ChangeType(json[fInfo.Name].ToString(), fInfo.FieldType);
 					
-					fInfo.SetValue(emptyObect, value);
+					fInfo.SetValue(emptyObject, value);
 
 				}
                 else
                 {
-                    object value = fInfo.GetValue(emptyObect);
+                    object value = fInfo.GetValue(emptyObject);
                     type = ((Dictionary<string, object>)json[fInfo.Name])["type"].ToString();
 
                     Type nestedType = resolveType(type);
@@ -111,12 +109,12 @@ public class JsonPacker{
                     {
                         object result = Initialise(type);
                         result = unpackageObject((Dictionary<string, object>)json[fInfo.Name], type, result);
-                        fInfo.SetValue(emptyObect, result);
+                        fInfo.SetValue(emptyObject, result);
                     }
                     else
                     {
                         object result = unpackageObject((Dictionary<string, object>)json[fInfo.Name], type, value);
-                        fInfo.SetValue(emptyObect, result);
+                        fInfo.SetValue(emptyObject, result);
                     }
 
                 }
@@ -126,34 +124,34 @@ public class JsonPacker{
 				JsonPacker.DebugLog("FAILED WITH if (!fInfo.IsLiteral && (json[fInfo.Name] != null && json[fInfo.Name].ToString() != null))");
 			}
 		}
-		return emptyObect;
+		return emptyObject;
 	}
 	 
 
 	
-	private static object[] unpackageArray(object[] json, string type, object emptyObect)
+	private static object[] unpackageArray(object[] json, string type, object emptyObject)
 	{ 
 		
-		object[] emptyObectArray = (object[])emptyObect;
+		object[] emptyObjectArray = (object[])emptyObject;
 		
-		for(int i = 0; i < emptyObectArray.Length; i++)
+		for(int i = 0; i < emptyObjectArray.Length; i++)
 		{	
 			string packetType = ((Dictionary<string,object>)json[i])["type"].ToString();
 			
 			JsonPacker.DebugLog("packetType: " + packetType);
 			
-			object tempObj = emptyObectArray[i];
+			object tempObj = emptyObjectArray[i];
 			
 			if (tempObj == null)
 			{
-				tempObj = Initialise( emptyObect.GetType().GetElementType().ToString()  );
+				tempObj = Initialise( emptyObject.GetType().GetElementType().ToString()  );
 			}
 				
-			emptyObectArray[i] = unpackageObject((Dictionary<string,object>)json[i], tempObj.GetType().ToString(), tempObj);
+			emptyObjectArray[i] = unpackageObject((Dictionary<string,object>)json[i], tempObj.GetType().ToString(), tempObj);
 			
 			 
 		}
-		return emptyObectArray;
+		return emptyObjectArray;
 		
 	}
 	
