@@ -12,10 +12,6 @@ using System;
 public class Table : System.Object
 {
 
-    /// <summary>
-    /// Table settings and live state such as seats, blinds and button; only SceneGameObject is
-    /// local to the client.
-    /// </summary>
     public enum LimitTypes
     {
         NO_LIMIT,
@@ -45,15 +41,16 @@ public class Table : System.Object
         SEVEN_CARD_STUD
     }
 
-    /// <summary>
-    /// Ante is never set directly by callers of BigBlind; it is recomputed there from BigBlind,
-    /// AntePercent and AnteStart.
-    /// </summary>
     private LimitTypes _limitType;
     private TableTypes _tableType;
     private BlindsIncrementTypes _blindsUpType;
     private GameTypes _gameType;
     private bool _hiLo;
+
+    /// <summary>
+    /// Ante is never set directly by callers of BigBlind; it is recomputed there from BigBlind,
+    /// AntePercent and AnteStart.
+    /// </summary>
     private int _ante;
     private int _seats;
     private int _seated;
