@@ -1,5 +1,5 @@
 // Does Unity's part for the scripts in src/: builds what the scene would hold, runs the frames and
-// calls each job once. Arguments: the server's host and port, then the music's URL.
+// calls each script once. Arguments: the server's host and port, then the music's URL.
 using System;
 using System.Threading;
 using JsonFx.Json;
